@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Fires by a linecast from startPosition to child 0 every LateUpdate while gunStartFiring is set.

@@ -1,7 +1,4 @@
 using UnityEngine;
-using UnityEngine.AI;
-using UnityStandardAssets.ImageEffects;
-using UnityStandardAssets.Characters.ThirdPerson;
 
 public class PlayerComponetsHandler : MonoBehaviour 
 {
