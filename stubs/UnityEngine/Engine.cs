@@ -116,7 +116,9 @@ namespace UnityEngine
         {
             GameObject go = obj as GameObject;
             if (!obj || go == null) return;
-            if (go.activeInHierarchy) Activate(go, false);
+            bool active = go.activeInHierarchy;
+            go.self = false;
+            if (active) Activate(go, false);
             go.transform.SetParent(null);
             Bury(go);
         }
