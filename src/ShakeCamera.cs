@@ -2,12 +2,12 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Shakes the camera's local position by up to shakeIntensity for shakeDuration, then puts it back.
+/// Shakes the camera's local position by up to shakeIntensity for 0.3 s, then puts it back.
 /// </summary>
 public class ShakeCamera : MonoBehaviour
 {
     public float shakeIntensity;
-    public float shakeDuration = 0.3f;
+    float shakeDuration = 0.3f;
     public bool isShakeRunning;
 
     public void DoShake()
