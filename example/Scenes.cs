@@ -49,7 +49,6 @@ public static class Scenes
 
     static void Begin()
     {
-        root = null;
         root = new GameObject("Scene");
         root.SetActive(false);
         SoundManager sounds = Add<SoundManager>("SoundManager");
