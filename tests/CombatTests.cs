@@ -62,7 +62,7 @@ public class CombatTests
     {
         GamePlayManager g = Play.Level(2);
         Engine.Run(2);
-        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy")) Play.Kill(enemy);
+        Play.KillAll();
         Engine.Run(2);
         Assert.Equal("2/2", g.gpUiManager.enemyBar.text);
         Assert.False(g.gpUiManager.levelCompleteDialogue.activeSelf);
@@ -77,7 +77,7 @@ public class CombatTests
         Engine.Run(0.5f);
         g.playerControllerExtension.ApplyDamage(50);
         float health = g.playerControllerExtension.health;
-        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy")) Play.Kill(enemy);
+        Play.KillAll();
         Assert.Equal(health + bonus, g.playerControllerExtension.health);
         Assert.Equal(0, g.enemiesKilledSoFar);
         Assert.False(g.gpUiManager.levelCompleteDialogue.activeSelf);

@@ -101,7 +101,7 @@ public class LevelFlowTests
     {
         GamePlayManager g = Play.Level(0);
         Engine.Run(2);
-        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy")) Play.Kill(enemy);
+        Play.KillAll();
         Engine.Run(1.6f);
         Assert.True(g.gpUiManager.levelCompleteDialogue.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt(MyPlayerPrefs.LevelsUnlocked));

@@ -45,4 +45,9 @@ static class Play
     {
         enemy.GetComponent<CharacterDamage>().ApplyDamage(100, Vector3.zero, Vector3.zero, null, true);
     }
+
+    public static void KillAll()
+    {
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy")) Kill(enemy);
+    }
 }
