@@ -262,6 +262,7 @@ public static class Scenes
         gun.startPosition = o.transform;
         gun.ParentTransform = o.transform;
         gun.gunOne = gunOne;
+        gun.barrelRotationSpeed = 720;
         gun.emptyshells = shell;
         gun.fireParticle = spark;
         gun.emptyShellSpawn_location = gun.emptyShellSpawn_locationForGun2 = Make("ShellSpawn", o);

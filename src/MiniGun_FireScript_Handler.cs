@@ -167,6 +167,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour {
 
     void fireBarrel_Rotation()
     {
+        miniGun_FrontSideRotator.transform.Rotate(0, 0, barrelRotationSpeed * Time.deltaTime);
     }
 
     void spawnParticle(Transform obj, Vector3 pos)

@@ -29,16 +29,22 @@ public class CombatTests
         Engine.Run(0.02f);
         Assert.True(g.miniGunFireHandler.gunStartFiring && g.miniGunFireHandler2.gunStartFiring);
         Assert.InRange(before - enemy.hitPoints, 6, 14);
+        Transform barrel = g.miniGunFireHandler.miniGun_FrontSideRotator.transform;
+        float angle = barrel.eulerAngles.z;
         Assert.True(SoundManager.instance.miniGunFiredSound.isPlaying);
         Assert.True(g.playerCam.GetComponent<ShakeCamera>().isShakeRunning);
         Engine.Run(0.2f);
         Assert.Equal(4, GameObject.FindGameObjectsWithTag("EmptyShell").Length);
+        Assert.InRange(barrel.eulerAngles.z - angle, 0.19f * 720, 0.21f * 720);
 
         g.OnFireUp();
         Engine.Run(0.02f);
         Assert.False(g.miniGunFireHandler.firing || g.miniGunFireHandler2.firing);
         Assert.False(SoundManager.instance.miniGunFiredSound.isPlaying);
         Assert.Equal("gun_close", g.Gun1.clip);
+        angle = barrel.eulerAngles.z;
+        Engine.Run(0.2f);
+        Assert.Equal(angle, barrel.eulerAngles.z);
     }
 
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// M1-M5 and X1-X4: main menu, level selection, unlock-all, loading, notification, samples, ad example.
+// M1-M5 and X1-X5: main menu, level selection, unlock-all, loading, notification, samples, ad example, particle multiplier.
 public class MenuTests
 {
     static string Log { get { return Play.log.ToString(); } }
@@ -209,5 +209,29 @@ public class MenuTests
             "logScreen testScene", "sendFeedbackEmail", "openRateApp", "showPanelView MASTERVIEW" })
             Assert.Contains("ConsoliGSSUtills." + call + "\n", Log);
         Assert.Contains("Purchase Cancelled with SKU::com.gss.policesniperguard.unlockallguns", Log);
+    }
+
+    [Fact]
+    public void X5_MultiplierScalesItsChildSystemsOnly()
+    {
+        Play.Fresh();
+        GameObject effect = new GameObject("Effect");
+        effect.SetActive(false);
+        effect.AddComponent<UnityStandardAssets.Effects.ParticleSystemMultiplier>().multiplier = 2;
+        ParticleSystem[] systems = new ParticleSystem[3];
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject o = new GameObject("System");
+            if (i < 2) o.transform.SetParent(effect.transform);
+            systems[i] = o.AddComponent<ParticleSystem>();
+        }
+        effect.SetActive(true);
+        Engine.Run(0.02f);
+        foreach (ParticleSystem system in systems)
+        {
+            float expected = system == systems[2] ? 1 : 2;
+            Assert.Equal(expected, system.main.startSizeMultiplier);
+            Assert.Equal(expected, system.main.startSpeedMultiplier);
+        }
     }
 }

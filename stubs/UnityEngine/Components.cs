@@ -62,13 +62,22 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         bool emitting = true;
+        float startSize = 1, startSpeed = 1;
 
         public EmissionModule emission { get { return new EmissionModule { system = this }; } }
+        public MainModule main { get { return new MainModule { system = this }; } }
 
         public struct EmissionModule
         {
             internal ParticleSystem system;
             public bool enabled { get { return system.emitting; } set { system.emitting = value; } }
+        }
+
+        public struct MainModule
+        {
+            internal ParticleSystem system;
+            public float startSizeMultiplier { get { return system.startSize; } set { system.startSize = value; } }
+            public float startSpeedMultiplier { get { return system.startSpeed; } set { system.startSpeed = value; } }
         }
     }
 }

@@ -237,6 +237,9 @@ namespace UnityEngine
             }
         }
 
+        // Plain: the angles add up, which is exact for a turn about one axis.
+        public void Rotate(float x, float y, float z) { eulerAngles = eulerAngles + new Vector3(x, y, z); }
+
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 
         public void SetParent(Transform p)

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace UnityStandardAssets.Effects
 {
     /// <summary>
-    /// Collects the child particle systems. The loop body is empty, so multiplier is not applied.
+    /// Collects the child particle systems and multiplies each one's start size and start speed by multiplier.
     /// </summary>
     public class ParticleSystemMultiplier : MonoBehaviour
     {
@@ -13,7 +13,9 @@ namespace UnityStandardAssets.Effects
             var systems = GetComponentsInChildren<ParticleSystem>();
             foreach (var system in systems)
             {
-
+                ParticleSystem.MainModule mainModule = system.main;
+                mainModule.startSizeMultiplier *= multiplier;
+                mainModule.startSpeedMultiplier *= multiplier;
             }
         }
     }
