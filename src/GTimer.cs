@@ -44,12 +44,10 @@ public class GTimer : MonoBehaviour
 				TimerEnabled = false;
 				CurrentTime = 0;
 
+				GameConstants.reasonOfFailure = (int)GameConstants.ReasonOfFailure.TimeOut;
 				if (TimerFinished != null) 
 				{
-					// Handlers run before the failure reason is set, so they read the earlier
-					// value.
 					TimerFinished ();
-					GameConstants.reasonOfFailure = (int)GameConstants.ReasonOfFailure.TimeOut;
 				}
 			}
 		}			
@@ -96,8 +94,8 @@ public class GTimer : MonoBehaviour
 
 	public void ResetTimerAfterWatchingVideo(float m_time)
 	{
-		// Only replaces the remaining time when more than 30 seconds are left.
-		if (CurrentTime > 30)
+		// Only replaces the remaining time when fewer than 30 seconds are left.
+		if (CurrentTime < 30)
 			CurrentTime = m_time;
 	}
 }

@@ -38,10 +38,17 @@ public class LevelFlowTests
     public void L2_TimerRunningOutFailsTheLevel()
     {
         Play.Fresh();
+        // With no handler the reason is set all the same.
+        new GameObject("Timer").AddComponent<GTimer>().StartTimer(0.05f);
+        Engine.Run(0.1f);
+        Assert.Equal((int)GameConstants.ReasonOfFailure.TimeOut, GameConstants.reasonOfFailure);
+        GameConstants.reasonOfFailure = -1;
         Scenes.levelTime = 3;
         Scenes.GamePlay();
         Engine.Run(0.1f);
         GamePlayManager g = Scenes.game;
+        int reasonSeen = -1;
+        g._gTimer.TimerFinished += () => reasonSeen = GameConstants.reasonOfFailure;
         g.gpUiManager.objectiveDialogue.OkButtonClicked();
         Engine.Run(0.02f);
         Assert.InRange(g._gTimer.timerImage.fillAmount, 0.99f, 1);
@@ -49,19 +56,22 @@ public class LevelFlowTests
         Assert.False(g.gpUiManager.levelFailDialogue.activeSelf);
         Engine.Run(0.1f);
         Assert.True(g.gpUiManager.levelFailDialogue.activeSelf);
-        Assert.Equal((int)GameConstants.ReasonOfFailure.TimeOut, GameConstants.reasonOfFailure);
+        Assert.Equal((int)GameConstants.ReasonOfFailure.TimeOut, reasonSeen);
         Assert.InRange(g._gTimer.timerImage.fillAmount, -0.01f, 0.01f);
     }
 
     [Fact]
-    public void L2_SkipTimerEndsItNextFrameAndVideoTimeOnlyReplacesAbove30s()
+    public void L2_SkipTimerEndsItNextFrameAndVideoTimeOnlyReplacesBelow30s()
     {
         GTimer timer = Play.Level(0)._gTimer;
         timer.ResetTimerAfterWatchingVideo(50);
-        Assert.Equal(50, timer.GetRemaingSeconds());
+        Assert.InRange(timer.GetRemaingSeconds(), 119, 120);
         timer.SkipTimer();
         timer.ResetTimerAfterWatchingVideo(50);
-        Assert.Equal(0, timer.GetRemaingSeconds());
+        Assert.Equal(50, timer.GetRemaingSeconds());
+        Engine.Run(0.02f);
+        Assert.False(Scenes.game.gpUiManager.levelFailDialogue.activeSelf);
+        timer.SkipTimer();
         Engine.Run(0.02f);
         Assert.True(Scenes.game.gpUiManager.levelFailDialogue.activeSelf);
     }
