@@ -390,9 +390,9 @@ public class GamePlayManager : MonoBehaviour
 
         SoundManager.instance.PlayRobotOffSound(true);
         flareParticles.SetActive(false);
-        SoundManager.instance.PlayRobotOffSound(false);
 
         yield return new WaitForSeconds(1.0f);
+        SoundManager.instance.PlayRobotOffSound(false);
         gpUiManager.ShowLevelFailDialogue();
 
     }
@@ -405,7 +405,7 @@ public class GamePlayManager : MonoBehaviour
         {
             GameConstants.isShowingWarning = true;
             SoundManager.instance.PlayWarningBeepSound(true);
-            StartCoroutine(DisplayWarning());
+            StartCoroutine("DisplayWarning");
             StartCoroutine(OffBeepSound());
         }
 
@@ -416,7 +416,7 @@ public class GamePlayManager : MonoBehaviour
     {
         GameConstants.isShowingWarning = false;
         SoundManager.instance.PlayWarningBeepSound(false);
-        StopCoroutine(DisplayWarning());
+        StopCoroutine("DisplayWarning");
         // Re-applying the robot textures restores the normal look after the warning.
         SetTexture();
     }
@@ -431,7 +431,7 @@ public class GamePlayManager : MonoBehaviour
         {
             yield return new WaitForSeconds(0.75f);
             yield return new WaitForSeconds(0.75f);
-            StartCoroutine(DisplayWarning());
+            StartCoroutine("DisplayWarning");
         }
     }
 

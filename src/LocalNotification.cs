@@ -37,11 +37,12 @@ public class LocalNotification : MonoBehaviour {
 	}
 
 	public void SendRepeatingNotification(int id, long delay, long timeout, string iconName, string title, string message, Color32 bgColor, bool sound = true, bool vibrate = true, bool lights = true, string bigIcon = "") {
-		AndroidJavaClass notificationManager = new AndroidJavaClass(fullClassName);
-		if (notificationManager != null) {
-			// Seconds become milliseconds, and the colour is packed as 0xRRGGBB with alpha
-			// dropped, e.g. (0xff,0x44,0x44) gives 16729156.
-			notificationManager.CallStatic("SetRepeatingNotification", id, delay * 1000L, title, message, message, timeout * 1000L, (sound == true) ? 1 : 0, (vibrate == true) ? 1 : 0, (lights == true) ? 1 : 0, iconName, iconName, (bgColor.r * 65536 + bgColor.g * 256 + bgColor.b), mainActivityClassName);
+		using (AndroidJavaClass notificationManager = new AndroidJavaClass(fullClassName)) {
+			if (notificationManager != null) {
+				// Seconds become milliseconds, and the colour is packed as 0xRRGGBB with alpha
+				// dropped, e.g. (0xff,0x44,0x44) gives 16729156.
+				notificationManager.CallStatic("SetRepeatingNotification", id, delay * 1000L, title, message, message, timeout * 1000L, (sound == true) ? 1 : 0, (vibrate == true) ? 1 : 0, (lights == true) ? 1 : 0, iconName, iconName, (bgColor.r * 65536 + bgColor.g * 256 + bgColor.b), mainActivityClassName);
+			}
 		}
 	}
 

@@ -116,9 +116,10 @@ public class MiniGun_FireScript_Handler : MonoBehaviour {
         }
         else if (!gunStartFiring)
         {
-            // Releasing the trigger drops the aim target and resets the loop guard for the next
-            // burst.
+            // Releasing the trigger drops the aim target, stops the shell loop and resets the loop
+            // guard for the next burst.
             newTarget = null;
+            StopCoroutine("spawnEmptyBullets");
             once = false;
             firing = false;
             stopping = true;

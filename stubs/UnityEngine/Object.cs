@@ -162,7 +162,15 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine((IEnumerator)Engine.Find(GetType(), methodName, 0).Invoke(this, null));
+            Coroutine c = StartCoroutine((IEnumerator)Engine.Find(GetType(), methodName, 0).Invoke(this, null));
+            c.methodName = methodName;
+            return c;
+        }
+
+        // Stops the coroutines of this behaviour that were started under that name.
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.methodName == methodName) c.done = true;
         }
 
         public void StopCoroutine(IEnumerator routine)
@@ -185,6 +193,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string methodName;
         internal bool done;
         int frame;
         double resumeAt;

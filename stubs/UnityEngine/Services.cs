@@ -60,7 +60,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
 
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         readonly string className;
         public AndroidJavaClass(string className) { this.className = className; }
@@ -69,6 +69,8 @@ namespace UnityEngine
         {
             Console.WriteLine("AndroidJavaClass " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
         }
+
+        public void Dispose() { } // no Java handle to release
     }
 
     public class AsyncOperation { }
