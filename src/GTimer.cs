@@ -26,12 +26,6 @@ public class GTimer : MonoBehaviour
 		if(TimerEnabled)
 		{
 			CurrentTime -= Time.deltaTime;
-			float x = (CurrentTime / 60);
-			float y = (CurrentTime % 60);
-			float fraction = (CurrentTime * 100) % 100;
-
-			if (x < 1)
-				x = 0;
 
 			if(timerImage)
 				timerImage.fillAmount = CurrentTime/time;
