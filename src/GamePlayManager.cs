@@ -140,7 +140,7 @@ public class GamePlayManager : MonoBehaviour
     {
         // The timer running out shows the fail dialogue directly through gpUiManager, without
         // passing through this class.
-        _gTimer.TimerFinished+= gpUiManager.ShowLevelFailDialogue;;
+        _gTimer.TimerFinished+= gpUiManager.ShowLevelFailDialogue;
 
         LevelHandler.SetPickUpPosition += SetPickUpPosition;
         LevelHandler.SetLevelType += SetLevelType;
