@@ -148,9 +148,9 @@ public class MiniGun_FireScript_Handler : MonoBehaviour {
         }
     }
 
-    public void fireButton_State(bool temp)
+    public void fireButton_State(bool pressed)
     {
-        if (temp)
+        if (pressed)
         {
             gunStartFiring = true;
         }
